@@ -711,7 +711,7 @@ public const double STARTING_TIMER = 10;
 			SFXButton.GetComponent<Image>().sprite = GlobalsScript.SFXOn_Sprite;
 		}
 		
-		PlayerPrefs.SetInt("com.zallerex.fartypig.sfxoff", GlobalsScript.SFXOff == true ? 1 : 0);
+		PlayerPrefs.SetInt("com.zallerex.fastfastfood.sfxoff", GlobalsScript.SFXOff == true ? 1 : 0);
 	}
 
 	public void ToggleMusic(){
@@ -727,7 +727,7 @@ public const double STARTING_TIMER = 10;
 			MusicButton.GetComponent<Image>().sprite = GlobalsScript.MusicOn_Sprite;
 		}
 		
-		PlayerPrefs.SetInt("com.zallerex.fartypig.musicoff", GlobalsScript.MusicOff == true ? 1 : 0);
+		PlayerPrefs.SetInt("com.zallerex.fastfastfood.musicoff", GlobalsScript.MusicOff == true ? 1 : 0);
 	}
 	
 	public void ButtonPressed (int whichButton) {
@@ -974,6 +974,7 @@ public const double STARTING_TIMER = 10;
 				customers[i].GetComponent<CustomerScript>().foodItem2.SetActive(true);
 				customers[i].GetComponent<CustomerScript>().foodItem1.transform.localPosition = new Vector3(-0.1f, 0.0f, customers[i].GetComponent<CustomerScript>().foodItem1.transform.localPosition.z);
 				customers[i].GetComponent<CustomerScript>().foodItem2.transform.localPosition = new Vector3(0.14f, 0.1f, customers[i].GetComponent<CustomerScript>().foodItem2.transform.localPosition.z);
+				customers[i].transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>().sprite = GlobalsScript.wordBubbleDouble_Sprite;
 			} else {
 				customers[i].GetComponent<CustomerScript>().doubles = false;
 				
@@ -1064,6 +1065,7 @@ public const double STARTING_TIMER = 10;
 			customers[nextCustomerSlot].transform.GetChild(0).transform.FindChild("foodItem2").gameObject.SetActive(true);
 			customers[nextCustomerSlot].transform.GetChild(0).transform.FindChild("foodItem1").gameObject.transform.localPosition = new Vector3(-0.1f, 0.0f, customers[whichCustomer].transform.GetChild(0).transform.FindChild("foodItem1").gameObject.transform.localPosition.z);
 			customers[nextCustomerSlot].transform.GetChild(0).transform.FindChild("foodItem2").gameObject.transform.localPosition = new Vector3(0.14f, 0.1f, customers[whichCustomer].transform.GetChild(0).transform.FindChild("foodItem2").gameObject.transform.localPosition.z);
+			customers[nextCustomerSlot].transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>().sprite = GlobalsScript.wordBubbleDouble_Sprite;
 		} else {
 			customers[nextCustomerSlot].GetComponent<CustomerScript>().doubles = false;
 			

@@ -393,8 +393,8 @@ public class GlobalsScript : MonoBehaviour
 			RemoveAds();
 		}
 
-		// Clears these references; RemoveAds finds the logo, menu and button again by name when it
-		// needs them.
+		// Clears these references; RemoveAds finds the score, logo, menu and button again by name
+		// when it needs them.
 		scoreObject = null;
 		zallerexlogo = null;
 		menuStuff = null;
@@ -559,6 +559,7 @@ public class GlobalsScript : MonoBehaviour
 		soundPanel.GetComponent<RectTransform>().anchoredPosition = new Vector3(soundPanel.GetComponent<RectTransform>().anchoredPosition.x, -50, 0);
 
 		// Looks these objects up again because Start cleared the stored references.
+		scoreObject = GameObject.Find("Score");
 		zallerexlogo = GameObject.Find("zallerexlogo");
 		menuStuff = GameObject.Find("MenuStuff");
 		pauseButton = GameObject.Find("pauseButton");

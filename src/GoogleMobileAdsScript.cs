@@ -30,6 +30,7 @@ public class GoogleMobileAdsScript : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
+		RequestBanner();
 	}
 
 	private void RequestBanner()
