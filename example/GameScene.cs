@@ -86,7 +86,7 @@ public static class GameScene
 
 		Words(Make("ScoreText", Make("Score")), "0");
 		Hit(Art(Make("HateAdsButton"), null));
-		GameObject mainMenu = Make("MainMenu");
+		GameObject mainMenu = Art(Make("MainMenu"), null);
 		foreach (string name in new[] { "ModeText", "MoreGamesButton", "RateButton", "StoreButton", "HighScoreButton" })
 			Art(Make(name, mainMenu), null);
 		foreach (string name in new[] { "MenuStuff", "Logo", "MenuBackground" })
