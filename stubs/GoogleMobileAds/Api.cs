@@ -32,16 +32,28 @@ namespace GoogleMobileAds.Api
 		Top
 	}
 
-	public class BannerView : IAdListener
+	/// <summary>
+	/// The events of an ad, raised when its client calls it as the listener.
+	/// </summary>
+	public abstract class AdEvents : IAdListener
 	{
-		readonly IGoogleMobileAdsBannerClient client;
-
 		public event EventHandler<EventArgs> AdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
 		public event EventHandler<EventArgs> AdOpened;
 		public event EventHandler<EventArgs> AdClosing;
 		public event EventHandler<EventArgs> AdClosed;
 		public event EventHandler<EventArgs> AdLeftApplication;
+
+		void IAdListener.FireAdFailedToLoad(string message)
+		{
+			if (AdFailedToLoad != null)
+				AdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = message });
+		}
+	}
+
+	public class BannerView : AdEvents
+	{
+		readonly IGoogleMobileAdsBannerClient client;
 
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position)
 		{
@@ -63,24 +75,11 @@ namespace GoogleMobileAds.Api
 		{
 			client.HideBannerView();
 		}
-
-		void IAdListener.FireAdFailedToLoad(string message)
-		{
-			if (AdFailedToLoad != null)
-				AdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = message });
-		}
 	}
 
-	public class InterstitialAd : IAdListener
+	public class InterstitialAd : AdEvents
 	{
 		readonly IGoogleMobileAdsInterstitialClient client;
-
-		public event EventHandler<EventArgs> AdLoaded;
-		public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
-		public event EventHandler<EventArgs> AdOpened;
-		public event EventHandler<EventArgs> AdClosing;
-		public event EventHandler<EventArgs> AdClosed;
-		public event EventHandler<EventArgs> AdLeftApplication;
 
 		public InterstitialAd(string adUnitId)
 		{
@@ -101,12 +100,6 @@ namespace GoogleMobileAds.Api
 		public void Show()
 		{
 			client.ShowInterstitial();
-		}
-
-		void IAdListener.FireAdFailedToLoad(string message)
-		{
-			if (AdFailedToLoad != null)
-				AdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = message });
 		}
 	}
 }

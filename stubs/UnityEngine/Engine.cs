@@ -148,8 +148,8 @@ namespace UnityEngine
 		/// </summary>
 		internal static void Call(Component component, string methodName, object value)
 		{
-			MethodInfo method = component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (method == null || !(component is MonoBehaviour))
+			MethodInfo method = component is MonoBehaviour ? component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
+			if (method == null)
 				return;
 			try
 			{
