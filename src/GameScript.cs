@@ -177,7 +177,7 @@ public const double STARTING_TIMER = 10;
 		displayedSign = GameObject.Find ("displayedSign");
 		previousStoreButton = GameObject.Find ("previousStoreButton");
 		nextStoreButton = GameObject.Find ("nextStoreButton");
-		storeBackButton = GameObject.Find ("nextStoreButton");
+		storeBackButton = GameObject.Find ("storeBackButton");
 
 		mainMenu = GameObject.Find ("MainMenu");
 		menuStuff = GameObject.Find ("MenuStuff");
@@ -732,7 +732,7 @@ public const double STARTING_TIMER = 10;
 	
 	public void ButtonPressed (int whichButton) {
 
-		if( !rpigHit && !gamePaused ) {
+		if( gameStarted && !rpigHit && !gamePaused ) {
 			if( doublesMode && customers[whichCustomer].GetComponent<CustomerScript>().doubles ) {
 				// Doubles mode
 

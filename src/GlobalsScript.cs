@@ -559,10 +559,10 @@ public class GlobalsScript : MonoBehaviour
 		soundPanel.GetComponent<RectTransform>().anchoredPosition = new Vector3(soundPanel.GetComponent<RectTransform>().anchoredPosition.x, -50, 0);
 
 		// Looks these objects up again because Start cleared the stored references.
-		scoreObject = GameObject.Find("Score");
+		scoreObject = GameObject.Find("Canvas").transform.Find("Score").gameObject;
 		zallerexlogo = GameObject.Find("zallerexlogo");
 		menuStuff = GameObject.Find("MenuStuff");
-		pauseButton = GameObject.Find("pauseButton");
+		pauseButton = GameObject.Find("Canvas").transform.Find("pauseButton").gameObject;
 		hateAdsButton = GameObject.Find("HateAdsButton");
 
 		float zPosSc = scoreObject.transform.position.z;

@@ -351,7 +351,7 @@ public class MainMenuScript : MonoBehaviour {
 				whichCandy.GetComponent<IntroFoodScript>().flickVector = new Vector2(Random.Range(0,20) * 2 + 150, Random.Range(0,20) * 2 + 20);
 			}else{
 	
-				whichCandy.GetComponent<IntroFoodScript>().flickVector = new Vector2(Random.Range(0,20) * 2 + 150, -(Random.Range(0,20) * 2) + 20);
+				whichCandy.GetComponent<IntroFoodScript>().flickVector = new Vector2(Random.Range(0,20) * 2 + 150, -(Random.Range(0,20) * 2 + 20));
 			}
 			
 		}else{
@@ -360,7 +360,7 @@ public class MainMenuScript : MonoBehaviour {
 			if(yPos - Mathf.FloorToInt(Camera.main.transform.position.y) < 0){
 				whichCandy.GetComponent<IntroFoodScript>().flickVector = new Vector2((Random.Range(0,20) * 2 + 150) * -1, Random.Range(0,20) * 2 + 20);
 			}else{
-				whichCandy.GetComponent<IntroFoodScript>().flickVector = new Vector2((Random.Range(0,20) * 2 + 150) * -1, -(Random.Range(0,20) * 2) + 20);
+				whichCandy.GetComponent<IntroFoodScript>().flickVector = new Vector2((Random.Range(0,20) * 2 + 150) * -1, -(Random.Range(0,20) * 2 + 20));
 			}
 		}
 		

@@ -250,7 +250,9 @@ public class MoreGamesScript : MonoBehaviour {
 					moreGames.Clear();					
 				}
 				
-	       	}
+	       	}else{
+				moreGamesStatus.GetComponent<UnityEngine.UI.Image>().sprite = moregames_error_Sprite;
+			}
 		
 		}
 	}

@@ -76,7 +76,7 @@ public class ScrollObjects : MonoBehaviour {
 		// The moon has left the view once its y drops below the negative vertical offset.
 		if(moon.transform.position.y < -GlobalsScript.screenOffset.y)
 		{
-			moon.transform.Rotate(0 , 0 , 0);
+			moon.transform.rotation = Quaternion.Euler(0 , 0 , 0);
 			// When the moon is about to return to the first sprite, it starts from a different
 			// point than in the other phases.
 			if(moonState == 3)

@@ -117,7 +117,6 @@ public class AdsTests : GameTest
 	public void RemovingAdsRearrangesTheUiAndStopsThePromo()
 	{
 		ToMenu();
-		OpenShop();
 		RectTransform scorePanel = Named("ScorePanel").GetComponent<RectTransform>();
 		scorePanel.anchoredPosition = new Vector2(12, 30);
 		Named("MenuStuff").transform.position = new Vector3(5, 5, 4);

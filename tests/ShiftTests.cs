@@ -14,6 +14,13 @@ public class ShiftTests : GameTest
 	public void TappingTheSignOpensTheShopForAShiftOfEightCustomers()
 	{
 		ToMenu();
+		Log();
+		foreach (KeyCode key in FoodKeys)
+			GameScene.Key(key);
+		GameScene.Run(3);
+
+		Assert.DoesNotContain("sound: Customer", Log());
+		Assert.Empty(KongregateAPI.Submissions);
 		Assert.True(GameScene.Press("Button"));
 
 		Assert.True(Named("Button").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("SwingSign"));
