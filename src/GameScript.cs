@@ -308,7 +308,7 @@ public const double STARTING_TIMER = 10;
 
 		if ( !rpigHit && !gamePaused && gameStarted) {
 			// Update the timer
-			timer -= Time.deltaTime*(timerTickSpeed*1);
+			timer -= Time.deltaTime*timerTickSpeed;
 			timerImage.transform.localPosition = new Vector3( (float)(-(28.2)*(STARTING_TIMER - timer)), timerImage.transform.localPosition.y, timerImage.transform.localPosition.z);
 			timerFlash.transform.localPosition = timerImage.transform.localPosition;
 			if (timer < (STARTING_TIMER/3)) {
@@ -953,7 +953,7 @@ public const double STARTING_TIMER = 10;
 			customers[i].GetComponent<CustomerScript>().targetPosition = new Vector3( 200 - i*130, -300, customers[i].transform.position.z );
 			customers[i].GetComponent<CustomerScript>().customerServed = 0;
 			
-			bool isDouble = Mathf.Floor(Random.Range(0, 2)) == 0 ? true : false;
+			bool isDouble = Mathf.Floor(Random.Range(0, 2)) == 0;
 			int color2 = 0;
 			
 			if( doublesMode && isDouble ) {
@@ -1044,7 +1044,7 @@ public const double STARTING_TIMER = 10;
 
 		int nextCustomerSlot = (whichCustomer+6)%customers.Length;
 		Debug.Log("DBL: " + Random.Range(0, 2));
-		bool isDouble = Random.Range(0, 2) == 0 ? true : false;
+		bool isDouble = Random.Range(0, 2) == 0;
 		int color2 = 0;
 		
 		if( doublesMode && isDouble ) {

@@ -248,8 +248,8 @@ public class GlobalsScript : MonoBehaviour
 
 		Debug.Log("STORE:" + currentlySelectedStore);
 
-		SFXOff = PlayerPrefs.GetInt("com.zallerex.fastfastfood.sfxoff") == 1 ? true : false;
-		MusicOff = PlayerPrefs.GetInt("com.zallerex.fastfastfood.musicoff") == 1 ? true : false;
+		SFXOff = PlayerPrefs.GetInt("com.zallerex.fastfastfood.sfxoff") == 1;
+		MusicOff = PlayerPrefs.GetInt("com.zallerex.fastfastfood.musicoff") == 1;
 
 		hideAds = false;
 
@@ -572,18 +572,18 @@ public class GlobalsScript : MonoBehaviour
 			// ScreenToWorldPoint returns a z taken from the near clip plane, so each object's
 			// original z is saved and restored after it is placed.
 			float zPosAC = zallerexlogo.transform.position.z;
-			zallerexlogo.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.7f, Camera.main.nearClipPlane)); ;
+			zallerexlogo.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 0.7f, Camera.main.nearClipPlane));
 			zallerexlogo.transform.position = new Vector3(zallerexlogo.transform.position.x, zallerexlogo.transform.position.y, zPosAC);
 		}
 
 		float zPosMs = menuStuff.transform.position.z;
 		// menuStuff goes to the screen centre and the pause button near the top-right corner, at
 		// 94% of width and height.
-		menuStuff.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, Camera.main.nearClipPlane)); ;
+		menuStuff.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, Camera.main.nearClipPlane));
 		menuStuff.transform.position = new Vector3(menuStuff.transform.position.x, menuStuff.transform.position.y, zPosMs);
 
 		float zPosPb = pauseButton.transform.position.z;
-		pauseButton.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.94f, Screen.height * 0.94f, Camera.main.nearClipPlane)); ;
+		pauseButton.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * 0.94f, Screen.height * 0.94f, Camera.main.nearClipPlane));
 		pauseButton.transform.position = new Vector3(pauseButton.transform.position.x, pauseButton.transform.position.y, zPosPb);
 
 		// Hides the promo image and the remove-ads button's renderer; with hideAds set, Update no

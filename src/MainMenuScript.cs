@@ -280,7 +280,7 @@ public class MainMenuScript : MonoBehaviour {
 		if(mainMenu.activeInHierarchy){
 			if(Input.GetMouseButtonDown(0)){
 				
-				Vector2 mousePos =  (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+				Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				
 				if(!logoTappedSkip){
 					if(GlobalsScript.canButtonDown){

@@ -227,8 +227,8 @@ public class MoreGamesScript : MonoBehaviour {
 				for(int i=0; i<moreGames.Count; i++){
 					//in the case of just 1 more game, it's 0 - 1;
 					
-					(moreGames[moreGames.Count-1-i] as GameObject).GetComponent<RectTransform>().anchorMin = new Vector2(0,(1.0f/((float)moreGames.Count))*i);
-					(moreGames[moreGames.Count-1-i] as GameObject).GetComponent<RectTransform>().anchorMax = new Vector2(1,((1.0f/((float)moreGames.Count))*i) + (1.0f/((float)moreGames.Count)));
+					(moreGames[moreGames.Count-1-i] as GameObject).GetComponent<RectTransform>().anchorMin = new Vector2(0,(1.0f/moreGames.Count)*i);
+					(moreGames[moreGames.Count-1-i] as GameObject).GetComponent<RectTransform>().anchorMax = new Vector2(1,((1.0f/moreGames.Count)*i) + (1.0f/moreGames.Count));
 				}
 				
 				moreGamesStatus.SetActive(false);
