@@ -24,8 +24,6 @@ public class AdMobObject : MonoBehaviour
 	}
 	void OnGUI()
 	{
-		float x = 20f;
-		float y = 10f; 
 	}
 	
 	// === Interstitial callbacks === //

@@ -217,17 +217,12 @@ public const double STARTING_TIMER = 10;
 		pauseButton = GameObject.Find("pauseButton");
 		pauseButton.SetActive (false);
 
-		Sprite[] sprites = Resources.LoadAll<Sprite>("Textures");
 		globalsScript = GameObject.Find("GlobalsObject").GetComponent<GlobalsScript>();
-
-		sprites = null;
 
 		theCanvas = GameObject.Find ("Canvas");
 
 		scoreObject = GameObject.Find ("Score");
-		Vector3 newScoreObject_pos = new Vector3 (470, -193, scoreObject.transform.position.z);
-		newScoreObject_pos = new Vector3 (390, -193, scoreObject.transform.position.z);
-		Vector3 worldWeirdvec = Camera.main.WorldToViewportPoint(newScoreObject_pos);
+		Vector3 newScoreObject_pos = new Vector3 (390, -193, scoreObject.transform.position.z);
 
 		newScoreObject_pos.y -= GlobalsScript.mainCamera.transform.position.y;
 		scoreObject.transform.position = newScoreObject_pos;
@@ -240,15 +235,6 @@ public const double STARTING_TIMER = 10;
 		score = 0;
 		scoreText.GetComponent<Text>().text = score.ToString();
 		
-		// Get the high score
-		if (GlobalsScript.gameDifficulty == 1) {
-			highScore = PlayerPrefs.GetInt( "com.zallerex.fartypig.highscore");
-		} else if( GlobalsScript.gameDifficulty == 2 ) {
-			highScore = PlayerPrefs.GetInt( "com.zallerex.fartypig.highscorehard");
-		} else if( GlobalsScript.gameDifficulty == 3 ) {
-			highScore = PlayerPrefs.GetInt( "com.zallerex.fartypig.highscoreinsane");
-		}
-
 		// Get the high score
 		if (GlobalsScript.gameDifficulty == 1) {
 			highScore = PlayerPrefs.GetInt( "com.zallerex.fartypig.highscore");
@@ -519,8 +505,6 @@ public const double STARTING_TIMER = 10;
 
 		lastScoreNumber.GetComponent<Text>().text = score.ToString();
 
-		bool isHighScore = false;
-
 		if( score > highScore ) {
 			highScore = score;
 			if( GlobalsScript.gameDifficulty == 1 ) {
@@ -530,8 +514,6 @@ public const double STARTING_TIMER = 10;
 			} else if( GlobalsScript.gameDifficulty == 3 ) {
 				PlayerPrefs.SetInt( "com.zallerex.fartypig.highscoreinsane", highScore );
 			}
-
-			isHighScore = true;
 		}
 
 		bestScoreNumber.GetComponent<Text>().text = highScore.ToString();
@@ -743,24 +725,22 @@ public const double STARTING_TIMER = 10;
 				// 2 is p
 				// 3 is w
 
-				int wColorButton = whichButton;
-				
-				if( wColorButton != -1 ) {
+				if( whichButton != -1 ) {
 					didPressSomething = true;
 				}
 
 				if( didPressSomething ) {
-					if (customers[whichCustomer].GetComponent<CustomerScript>().whichColor != wColorButton && customers[whichCustomer].GetComponent<CustomerScript>().whichColor2 != wColorButton) {
+					if (customers[whichCustomer].GetComponent<CustomerScript>().whichColor != whichButton && customers[whichCustomer].GetComponent<CustomerScript>().whichColor2 != whichButton) {
 						// Muffed up!
 						OrderWrong();
 						rpigHit = true;
 					} else if (!rpigHit) {
 						// Toggle the buttons!
 						if( doublesMode_button1 == -1 ) {
-							doublesMode_button1 = wColorButton;
+							doublesMode_button1 = whichButton;
 							doublesModeTimer = 3;
-						} else if( doublesMode_button2 == -1 && wColorButton != doublesMode_button1 ) {
-							doublesMode_button2 = wColorButton;
+						} else if( doublesMode_button2 == -1 && whichButton != doublesMode_button1 ) {
+							doublesMode_button2 = whichButton;
 						}
 
 						if( doublesMode_button1 > -1 && doublesMode_button2 > -1) {

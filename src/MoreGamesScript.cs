@@ -85,9 +85,6 @@ public class MoreGamesScript : MonoBehaviour {
 		moreGamesStatus.GetComponent<UnityEngine.UI.Image>().sprite = moregames_loading_Sprite;
 		
 		
-		float worldScreenHeight = Camera.main.orthographicSize * 2f;
-        float worldScreenWidth = worldScreenHeight / Screen.height * Screen.width;
-		
 		//THIS IS WHERE YOU CHANGE THE UPPER PERCENTS
 		if(isPortrait){
 			moreGamesBackgroundBar.GetComponent<RectTransform>().anchorMin = new Vector2(0,0);
@@ -183,21 +180,6 @@ public class MoreGamesScript : MonoBehaviour {
 					moreGamesEntry.GetComponent<RectTransform>().offsetMin = new Vector2(0,0);
 					moreGamesEntry.GetComponent<RectTransform>().offsetMax = new Vector2(0,0);
 					moreGamesEntry.GetComponent<RectTransform>().localScale = new Vector3(1,1,0);
-					
-					int indexer;
-					if(i == 0){
-						indexer = 0;
-					}else{
-						indexer = i-1;
-						Vector3 startingPos = (moreGames[i-1] as GameObject).transform.position;
-					}
-					
-					float targetSize = 100;
-					if(isPortrait){
-						targetSize = Vector3.Distance(Camera.main.ViewportToWorldPoint(new Vector3(0, 0, 0)), Camera.main.ViewportToWorldPoint(new Vector3(1, 0, 0)));
-					}else{
-						targetSize = Vector3.Distance(Camera.main.ViewportToWorldPoint(new Vector3(0, 0, 0)), Camera.main.ViewportToWorldPoint(new Vector3(0.67f, 0, 0)));
-					}
 					
 					moreGamesEntry.AddComponent<MoreGamesEntryScript>();
 					moreGamesEntry.GetComponent<MoreGamesEntryScript>().gameURL = dictNode.ChildNodes.Item(i*2+1).ChildNodes.Item(1).InnerText;
