@@ -583,8 +583,8 @@ public const double STARTING_TIMER = 10;
 		if (gameStarted && !gamePaused && !rpigHit) {
 		} else {
 
-			bool driftBubbleInput = rpig.GetComponent<Collider2D>().OverlapPoint (inputPosition);
-			if (driftBubbleInput) {
+			bool rpigInput = rpig.GetComponent<Collider2D>().OverlapPoint (inputPosition);
+			if (rpigInput) {
 			
 				if (GlobalsScript.gameDifficulty == 1 && GlobalsScript.difficultyUnlocked >= 1 ) {
 					GlobalsScript.gameDifficulty = 2;

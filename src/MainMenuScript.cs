@@ -239,30 +239,30 @@ public class MainMenuScript : MonoBehaviour {
 			
 			for(int k=0; k<howManyIntroFood; k++){
 			
-				GameObject whichCandy = introFood1;
+				GameObject whichFood = introFood1;
 				if(k == 1){
-					whichCandy = introFood2;
+					whichFood = introFood2;
 				}
 			
-				if(whichCandy.activeInHierarchy){
+				if(whichFood.activeInHierarchy){
 				
-					whichCandy.transform.position = new Vector3(whichCandy.transform.position.x + ( whichCandy.GetComponent<IntroFoodScript>().flickVector.x * Time.deltaTime * 2 ), whichCandy.transform.position.y + (whichCandy.GetComponent<IntroFoodScript>().flickVector.y * Time.deltaTime * 2), whichCandy.transform.position.z);
+					whichFood.transform.position = new Vector3(whichFood.transform.position.x + ( whichFood.GetComponent<IntroFoodScript>().flickVector.x * Time.deltaTime * 2 ), whichFood.transform.position.y + (whichFood.GetComponent<IntroFoodScript>().flickVector.y * Time.deltaTime * 2), whichFood.transform.position.z);
 				
-					if(whichCandy.GetComponent<IntroFoodScript>().flickVector.x > 0){
-						whichCandy.transform.eulerAngles = new Vector3(whichCandy.transform.eulerAngles.x, whichCandy.transform.eulerAngles.y, whichCandy.transform.eulerAngles.z - (Time.deltaTime * 300));
-						if(whichCandy.transform.position.x > 600){
-							whichCandy.SetActive(false);
+					if(whichFood.GetComponent<IntroFoodScript>().flickVector.x > 0){
+						whichFood.transform.eulerAngles = new Vector3(whichFood.transform.eulerAngles.x, whichFood.transform.eulerAngles.y, whichFood.transform.eulerAngles.z - (Time.deltaTime * 300));
+						if(whichFood.transform.position.x > 600){
+							whichFood.SetActive(false);
 						}
 					}else{
-						whichCandy.transform.eulerAngles = new Vector3(whichCandy.transform.eulerAngles.x, whichCandy.transform.eulerAngles.y, whichCandy.transform.eulerAngles.z + (Time.deltaTime * 300));
-						if(whichCandy.transform.position.x < -600){
-							whichCandy.SetActive(false);
+						whichFood.transform.eulerAngles = new Vector3(whichFood.transform.eulerAngles.x, whichFood.transform.eulerAngles.y, whichFood.transform.eulerAngles.z + (Time.deltaTime * 300));
+						if(whichFood.transform.position.x < -600){
+							whichFood.SetActive(false);
 						}
 					}
 				}else{
 				
 					if(!mainMenu.activeInHierarchy){
-						newIntroFood(whichCandy);	
+						newIntroFood(whichFood);	
 					}
 				}
 			}
@@ -322,48 +322,48 @@ public class MainMenuScript : MonoBehaviour {
 	}
 
 	
-	void newIntroFood(GameObject whichCandy){
+	void newIntroFood(GameObject whichFood){
 		
-		int newCandyNum = Random.Range(0,4);
+		int newFoodNum = Random.Range(0,4);
 		
-		Sprite newCandySprite = GlobalsScript.burger_Sprite;
+		Sprite newFoodSprite = GlobalsScript.burger_Sprite;
 		
-		if(newCandyNum == 0){
-			newCandySprite = GlobalsScript.burger_Sprite;
-		}else if(newCandyNum == 1){
-			newCandySprite = GlobalsScript.fries_Sprite;
-		}else if(newCandyNum == 2){
-			newCandySprite = GlobalsScript.drink_Sprite;
-		}else if(newCandyNum == 3){
-			newCandySprite = GlobalsScript.icecream_Sprite;
+		if(newFoodNum == 0){
+			newFoodSprite = GlobalsScript.burger_Sprite;
+		}else if(newFoodNum == 1){
+			newFoodSprite = GlobalsScript.fries_Sprite;
+		}else if(newFoodNum == 2){
+			newFoodSprite = GlobalsScript.drink_Sprite;
+		}else if(newFoodNum == 3){
+			newFoodSprite = GlobalsScript.icecream_Sprite;
 		}
 		
-		whichCandy.GetComponent<SpriteRenderer>().sprite = newCandySprite; 
+		whichFood.GetComponent<SpriteRenderer>().sprite = newFoodSprite; 
 		
 		int lOrR = Random.Range(0,2);
 		
 		int yPos = Random.Range(0,20) * 25 - 250 + Mathf.FloorToInt(Camera.main.transform.position.y);
 		
 		if(lOrR == 0){
-			whichCandy.transform.position = new Vector3(-700, yPos, whichCandy.transform.position.z);
+			whichFood.transform.position = new Vector3(-700, yPos, whichFood.transform.position.z);
 			
 			if(yPos - Mathf.FloorToInt(Camera.main.transform.position.y) < 0){
-				whichCandy.GetComponent<IntroFoodScript>().flickVector = new Vector2(Random.Range(0,20) * 2 + 150, Random.Range(0,20) * 2 + 20);
+				whichFood.GetComponent<IntroFoodScript>().flickVector = new Vector2(Random.Range(0,20) * 2 + 150, Random.Range(0,20) * 2 + 20);
 			}else{
 	
-				whichCandy.GetComponent<IntroFoodScript>().flickVector = new Vector2(Random.Range(0,20) * 2 + 150, -(Random.Range(0,20) * 2 + 20));
+				whichFood.GetComponent<IntroFoodScript>().flickVector = new Vector2(Random.Range(0,20) * 2 + 150, -(Random.Range(0,20) * 2 + 20));
 			}
 			
 		}else{
-			whichCandy.transform.position = new Vector3(700, yPos, whichCandy.transform.position.z);
+			whichFood.transform.position = new Vector3(700, yPos, whichFood.transform.position.z);
 			
 			if(yPos - Mathf.FloorToInt(Camera.main.transform.position.y) < 0){
-				whichCandy.GetComponent<IntroFoodScript>().flickVector = new Vector2((Random.Range(0,20) * 2 + 150) * -1, Random.Range(0,20) * 2 + 20);
+				whichFood.GetComponent<IntroFoodScript>().flickVector = new Vector2((Random.Range(0,20) * 2 + 150) * -1, Random.Range(0,20) * 2 + 20);
 			}else{
-				whichCandy.GetComponent<IntroFoodScript>().flickVector = new Vector2((Random.Range(0,20) * 2 + 150) * -1, -(Random.Range(0,20) * 2 + 20));
+				whichFood.GetComponent<IntroFoodScript>().flickVector = new Vector2((Random.Range(0,20) * 2 + 150) * -1, -(Random.Range(0,20) * 2 + 20));
 			}
 		}
 		
-		whichCandy.SetActive(true);
+		whichFood.SetActive(true);
 	}	
 }
